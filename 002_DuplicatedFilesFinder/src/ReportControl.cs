@@ -52,7 +52,7 @@ namespace DuplicatedFilesFinder
                 RangeSize.ReadOnly = true;
                 // RangeSize is bound to an enmRangeSize value; the converter turns it into
                 // localized text for display and grouping.
-                RangeSize.DataTypeConverter = new LocalizeEnumConverter(typeof(enmRangeSize));
+                RangeSize.DataTypeConverter = new LocalizerEnum(typeof(enmRangeSize));
                 grid.MasterTemplate.Columns.Add(RangeSize);
 
                 GridViewTextBoxColumn Extension = new GridViewTextBoxColumn("FileInfo.Extension");
@@ -238,7 +238,7 @@ namespace DuplicatedFilesFinder
                 RangeSize.Width = 150;
                 RangeSize.HeaderText = enmReportFilesColumns.RangeSize.Localize();
                 RangeSize.ReadOnly = true;
-                RangeSize.DataTypeConverter = new LocalizeEnumConverter(typeof(enmRangeSize));
+                RangeSize.DataTypeConverter = new LocalizerEnum(typeof(enmRangeSize));
                 grid.MasterTemplate.Columns.Add(RangeSize);
 
                 GridViewTextBoxColumn Extension = new GridViewTextBoxColumn("FileInfo.Extension");

@@ -172,8 +172,7 @@ namespace DuplicatedFilesFinder
 
         /// <summary>
         /// Upper bounds are inclusive. For example, 512 bytes gives Less_05K and 513 gives
-        /// Between_05K_To_1K. Sizes from just over 1 MB up to 100 MB (104857600) map to
-        /// Between_10M_To_100M, because there is no 1M to 10M step.
+        /// Between_05K_To_1K, and 5 MB gives Between_1M_To_10M.
         /// </summary>
         private enmRangeSize GetRangeSize(long bytes)
         {
@@ -198,6 +197,11 @@ namespace DuplicatedFilesFinder
             if (bytes <= 1048576)
             {
                 return enmRangeSize.Between_100K_To_1M;
+            }
+
+            if (bytes <= 10485760)
+            {
+                return enmRangeSize.Between_1M_To_10M;
             }
 
             if (bytes <= 104857600)

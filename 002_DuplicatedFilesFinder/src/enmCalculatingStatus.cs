@@ -11,7 +11,8 @@ namespace DuplicatedFilesFinder
         NotCalulated,
         InProgress,
         Done,
-        Error
+        Error,
+        InQueue
     }
 
 }

@@ -11,7 +11,8 @@ namespace DuplicatedFilesFinder
     [TypeConverter(typeof(LocalizerEnum))]
     public enum enmMessageBox
     {
-        AlreadyRunning
+        AlreadyRunning,
+        InvalidSelectionsFiles
     }
 
 }
