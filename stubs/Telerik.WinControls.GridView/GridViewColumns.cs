@@ -86,10 +86,6 @@ namespace Telerik.WinControls.UI
 
     public class GridViewTextBoxColumn : GridViewDataColumn
     {
-        public GridViewTextBoxColumn()
-        {
-        }
-
         public GridViewTextBoxColumn(string fieldName) : base(fieldName)
         {
         }
@@ -101,10 +97,6 @@ namespace Telerik.WinControls.UI
 
     public class GridViewCheckBoxColumn : GridViewDataColumn
     {
-        public GridViewCheckBoxColumn()
-        {
-        }
-
         public GridViewCheckBoxColumn(string fieldName) : base(fieldName)
         {
         }

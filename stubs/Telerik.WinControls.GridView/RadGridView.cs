@@ -52,7 +52,6 @@ namespace Telerik.WinControls.UI
         public GridViewRelationCollection Relations { get { return mRelations; } }
         public GroupDescriptorCollection GroupDescriptors { get { return mMasterTemplate.GroupDescriptors; } }
         public GridViewChildRowCollection ChildRows { get { return new GridViewChildRowCollection(mRows); } }
-        public GridViewRowInfo CurrentRow { get { return mCurrentRow; } }
 
         public object DataSource
         {
