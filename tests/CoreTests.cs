@@ -41,7 +41,7 @@ namespace DuplicatedFilesFinder.Tests
         [Theory]
         [InlineData(512, enmRangeSize.Less_05K)]
         [InlineData(513, enmRangeSize.Between_05K_To_1K)]
-        [InlineData(1048577, enmRangeSize.Between_1M_To_10M)]
+        [InlineData(1048576, enmRangeSize.Between_100K_To_1M)]
         [InlineData(10485760, enmRangeSize.Between_1M_To_10M)]
         [InlineData(10485761, enmRangeSize.Between_10M_To_100M)]
         public void SizeRangeUpperBoundsAreInclusive(long length, enmRangeSize expected)
