@@ -18,14 +18,16 @@ namespace DuplicatedFilesFinder
         {
             try
             {
-                ManagementObjectSearcher searcher = new ManagementObjectSearcher("select * from Win32_LogicalDiskToPartition");
-
-                foreach (ManagementObject queryObj in searcher.Get())
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("select * from Win32_LogicalDiskToPartition"))
+                using (ManagementObjectCollection queryObjs = searcher.Get())
                 {
-                    string a = queryObj.Properties["Antecedent"].Value.ToString();
-                    string d = queryObj.Properties["Dependent"].Value.ToString();
+                    foreach (ManagementObject queryObj in queryObjs)
+                    {
+                        string a = queryObj.Properties["Antecedent"].Value.ToString();
+                        string d = queryObj.Properties["Dependent"].Value.ToString();
 
-                    this.AddHardDiskPartition(this.GetHardDiskPartition(a, d));
+                        this.AddHardDiskPartition(this.GetHardDiskPartition(a, d));
+                    }
                 }
             }
             catch (Exception ex)

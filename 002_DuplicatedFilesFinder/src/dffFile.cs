@@ -9,6 +9,7 @@ using System.Data;
 using System.Security.Cryptography;
 
 using System.IO;
+using System.Threading;
 
 using System.Xml;
 
@@ -306,8 +307,9 @@ namespace DuplicatedFilesFinder
             {
                 this.HashSHA1 = ComputeHash(mFullName, new SHA1CryptoServiceProvider());
             }
-            catch (Exception Ex)
+            catch (Exception Ex) when (!(Ex is ThreadAbortException))
             {
+                this.HashSHA1 = string.Empty;
                 HashError(this, Ex);
             }
 
@@ -350,8 +352,9 @@ namespace DuplicatedFilesFinder
             {
                 this.HashMD5 = ComputeHash(mFullName, new MD5CryptoServiceProvider());
             }
-            catch (Exception Ex)
+            catch (Exception Ex) when (!(Ex is ThreadAbortException))
             {
+                this.HashMD5 = string.Empty;
                 HashError(this, Ex);
             }
 
@@ -393,14 +396,11 @@ namespace DuplicatedFilesFinder
 
             try
             {
-                // The stream isn't closed when Crc throws, which leaves the handle open until
-                // finalization.
-                FileStream fs;
-                fs = System.IO.File.OpenRead(mFullName);
-
-                long FileCRC32 = dffCrc32.Crc(fs, step);
-
-                fs.Close();
+                long FileCRC32;
+                using (FileStream fs = System.IO.File.OpenRead(mFullName))
+                {
+                    FileCRC32 = dffCrc32.Crc(fs, step);
+                }
 
                 // A CRC of 0 is treated as no result, so HashCR32 stays as it was and the status
                 // becomes Error unless an earlier value remains.
@@ -411,8 +411,9 @@ namespace DuplicatedFilesFinder
                     this.HashCR32 = ComputeHash(new UnicodeEncoding().GetBytes(CRC32), new SHA1CryptoServiceProvider());
                 }
             }
-            catch (Exception Ex)
+            catch (Exception Ex) when (!(Ex is ThreadAbortException))
             {
+                this.HashCR32 = string.Empty;
                 HashError(this, Ex);
             }
 
@@ -434,12 +435,11 @@ namespace DuplicatedFilesFinder
 
             try
             {
-                FileStream fs;
-                fs = System.IO.File.OpenRead(mFullName);
-
-                long FileCRC32 = dffCrc32.Crc(fs);
-
-                fs.Close();
+                long FileCRC32;
+                using (FileStream fs = System.IO.File.OpenRead(mFullName))
+                {
+                    FileCRC32 = dffCrc32.Crc(fs);
+                }
 
                 if (FileCRC32 != 0)
                 {
@@ -448,8 +448,9 @@ namespace DuplicatedFilesFinder
                     this.HashCR32 = ComputeHash(new UnicodeEncoding().GetBytes(CRC32), new SHA1CryptoServiceProvider());
                 }
             }
-            catch (Exception Ex)
+            catch (Exception Ex) when (!(Ex is ThreadAbortException))
             {
+                this.HashCR32 = string.Empty;
                 HashError(this, Ex);
             }
 
@@ -535,9 +536,11 @@ namespace DuplicatedFilesFinder
         /// </summary>
         private string ComputeHash(string fileName, HashAlgorithm hashAlgorithm)
         {
-            FileStream fs = System.IO.File.OpenRead(fileName);
-            byte[] hashBytes = hashAlgorithm.ComputeHash(fs);
-            fs.Close();
+            byte[] hashBytes;
+            using (FileStream fs = System.IO.File.OpenRead(fileName))
+            {
+                hashBytes = hashAlgorithm.ComputeHash(fs);
+            }
 
             return BitConverter.ToString(hashBytes).Replace("-", "");
         }

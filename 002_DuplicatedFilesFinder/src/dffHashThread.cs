@@ -180,7 +180,7 @@ namespace DuplicatedFilesFinder
                             }
                     }
                 }
-                catch (Exception Ex)
+                catch (Exception Ex) when (!(Ex is ThreadAbortException))
                 {
                     HashFileError(f, Ex);
                 }

@@ -219,7 +219,7 @@ namespace DuplicatedFilesFinder
 				}
 			}
 
-			else
+			else if (single)
 			{
 				foreach (dffFiles files in Values)
 				{
