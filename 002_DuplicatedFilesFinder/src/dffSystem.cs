@@ -106,14 +106,14 @@ namespace DuplicatedFilesFinder
 		/// </summary>
 		public void LoadAsync(XmlNode nodo, SystemLoadStart_Handler loadstart, SystemLoadProgress_Handler loadprogress, SystemLoadEnd_Handler loadend)
 		{
-			ThreadStart benchmarkThread = new ThreadStart(
+			ThreadStart loadThread = new ThreadStart(
 				() =>
 				{
 					this.Load(nodo, loadstart, loadprogress, loadend);
 				});
 
 			// create and configure the thread 
-			var thread = new Thread(benchmarkThread);
+			var thread = new Thread(loadThread);
 			thread.SetApartmentState(ApartmentState.MTA);
 			thread.Start();
 		}
@@ -186,7 +186,7 @@ namespace DuplicatedFilesFinder
 		{
 			// With both flags set, files in a multi-file group are marked only when missing from
 			// disk, and every single-file group is marked.
-			if (unexist && single != false)
+			if (unexist && single)
 			{
 				foreach (dffFiles files in Values)
 				{
