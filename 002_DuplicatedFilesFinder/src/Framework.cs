@@ -165,10 +165,10 @@ namespace DuplicatedFilesFinder
             try
             {
                 DirectoryInfo oDir;
-                char[] ca = { char.Parse(@"\") };
-                string[] arrSplit = new string[50];
+                char[] ca = { '\\' };
+                string[] arrSplit;
                 string strPath = "";
-                if (tn.FullPath.Split(ca)[0].ToString() == "Desktop")
+                if (tn.FullPath.Split(ca)[0] == "Desktop")
                 {
                     strPath = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory)+@"\";
 

@@ -6,9 +6,7 @@ namespace DuplicatedFilesFinder
         {
             // Looks up grid strings under a "RadGrid_" prefix, so resource keys must carry that
             // prefix.
-            string s = Localize.Localizer.GetRadGridString("RadGrid_" + id);
-
-            return s;
+            return Localize.Localizer.GetRadGridString("RadGrid_" + id);
         }
     }
 }
