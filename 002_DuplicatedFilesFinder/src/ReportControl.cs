@@ -99,7 +99,7 @@ namespace DuplicatedFilesFinder
 
                 // The child template must be added before the relation is built, since the
                 // relation refers to it.
-                GridViewTemplate template = InzializzaChildTemplateEngineFiles();
+                GridViewTemplate template = InizializzaChildTemplateEngineFiles();
 
                 grid.Templates.Add(template);
 
@@ -126,7 +126,7 @@ namespace DuplicatedFilesFinder
         /// Child rows are the individual copies; only the Checked column is editable, so ticking is
         /// the one edit users can make.
         /// </summary>
-        static GridViewTemplate InzializzaChildTemplateEngineFiles()
+        static GridViewTemplate InizializzaChildTemplateEngineFiles()
         {
             //Inizializzo il childTemplate
             GridViewTemplate template = new GridViewTemplate();

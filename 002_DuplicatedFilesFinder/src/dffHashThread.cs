@@ -35,7 +35,7 @@ namespace DuplicatedFilesFinder
         /// disk's worker. Files whose root isn't a mapped drive, such as network or removable
         /// roots, go to the extra worker keyed by the empty string.
         /// </summary>
-        public static Dictionary<string, dffHashThread> GetHashTreads(Dictionary<string, dffFile> ddfcollection)
+        public static Dictionary<string, dffHashThread> GetHashThreads(Dictionary<string, dffFile> ddfcollection)
         {
             // Se cicla por cada disco para crear las colas de procesos
             Dictionary<string, dffHashThread> HashTh = new Dictionary<string, dffHashThread>();

@@ -175,7 +175,7 @@ namespace DuplicatedFilesFinder
             btnStop.Enabled = true;
 
             mHashThreadsCompleted.Clear();
-            mHashThreads = dffHashThread.GetHashTreads(mScanFiles);
+            mHashThreads = dffHashThread.GetHashThreads(mScanFiles);
             foreach (dffHashThread hashThread in mHashThreads.Values)
             {
                 hashThread.HashThreadCompleted = HashThreadCompleted;
