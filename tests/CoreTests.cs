@@ -10,7 +10,7 @@ using Xunit;
 namespace DuplicatedFilesFinder.Tests
 {
     /// <summary>
-    /// The rules that the jobs rest on, on files made in a temporary folder.
+    /// The rules under the main window's features, on files made in a temporary folder.
     /// </summary>
     public class CoreTests : IDisposable
     {

@@ -12,7 +12,7 @@ using Xunit;
 namespace DuplicatedFilesFinder.Tests
 {
     /// <summary>
-    /// Each job from the main window, as the program joins it, on folders made for the test; the
+    /// Each feature of the main window, through its own handlers, on folders made for the test; the
     /// database goes to a temporary XDG_CONFIG_HOME.
     /// </summary>
     public class MainWindowTests : IDisposable
